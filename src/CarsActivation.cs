@@ -636,7 +636,10 @@ public class CarsActivation : MonoBehaviour {
 			// is "1".
 			TimerText.text= LevelTime-- .ToString ("0");
 		}
-		LevelFAilHAndle.IsLevlFail = true;
+		// flag still set means time ran out; a cleared flag means the third hand-over stopped the countdown.
+		if (flag) {
+			LevelFAilHAndle.IsLevlFail = true;
+		}
 		yield break;
 	}
 	void OnTriggerExit(Collider other)

@@ -119,6 +119,7 @@ public class CarsActivationTests {
 		// The tick under way is the last one.
 		Run (activation, null, 60 * 64);
 		Assert.Equal (left.ToString (), activation.TimerText.text);
+		Assert.False (LevelFAilHAndle.IsLevlFail);
 		Assert.Equal (score.ToString (), Program.Load (3).BestText.text);
 	}
 
