@@ -311,6 +311,7 @@ public class CarsActivation : MonoBehaviour {
 			CarPlayer5.SetActive (true);
 			CarPlayer6.SetActive (true);
 			IsLevel6 = true;
+			Track2.SetActive (true);
 			TrainPlayer2.SetActive (false);
 			TrainTemp.transform.position = new Vector3 (390.83f, .18f, 365.98f);
 			Panel.SetActive (false);

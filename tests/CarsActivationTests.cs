@@ -34,6 +34,7 @@ public class CarsActivationTests {
 		Assert.True (plane.PlaneLift.activeSelf && plane.FailColliderLanding.activeSelf && !plane.Lift1.activeSelf);
 		Assert.Equal (new Vector3 (390.92f, 1.78f, 361.3f), plane.CarPlayer2.transform.position);
 		Assert.Equal (new Vector3 (348.79f, .436f, 351.15f), plane.gameObject.transform.position);
+		Assert.True (Program.Load (6).Track2.activeSelf);
 
 		CarsActivation train = Program.Load (2);
 		Assert.True (train.TrainPlayer.activeSelf && train.Camera1Button.activeSelf && !train.CarPlayer1.activeSelf);
