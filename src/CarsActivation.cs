@@ -613,18 +613,18 @@ public class CarsActivation : MonoBehaviour {
 	}
 	void SetScore()
 	{
-		int sore = 0 ;
+		int score = 0 ;
 		// Remaining seconds are worth 13 points each, plus a random bonus; the int overload of
 		// Random.Range excludes its max, so the bonus is 500..999. Example: 40 seconds left gives
 		// 520 + 500..999 = 1020..1519.
-		sore = LevelTime * 13 + Random.Range (500, 1000);
-		CurrentText.text = sore.ToString ("0");
+		score = LevelTime * 13 + Random.Range (500, 1000);
+		CurrentText.text = score.ToString ("0");
 		HighText.text = highScore.ToString ("0");
 		// Only a higher score is saved. HighText shows the best as loaded in Start, not the new
 		// one.
-		if (sore > highScore) {
-			PlayerPrefs.SetInt (highScoreKey, sore);
-			Debug.Log (sore);
+		if (score > highScore) {
+			PlayerPrefs.SetInt (highScoreKey, score);
+			Debug.Log (score);
 			Debug.Log ("high score " + PlayerPrefs.GetInt (highScoreKey));
 		}
 	}
