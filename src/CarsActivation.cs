@@ -108,7 +108,7 @@ public class CarsActivation : MonoBehaviour {
 	/// </summary>
 	private int LevelCheck = 0;
 	private int LevelTime;
-	private bool flag = true;
+	private bool IsCountdownOn = true;
 	public Text TimerText;
 	public GameObject Timmer;
 
@@ -600,9 +600,9 @@ public class CarsActivation : MonoBehaviour {
 					// Same level list as in Start; only levels whose countdown was started get a
 					// score.
 					if (LevelCheck == 1 || LevelCheck == 3 || LevelCheck == 4 || LevelCheck == 6 || LevelCheck == 7 || LevelCheck == 9 || LevelCheck == 10 || LevelCheck == 12 || LevelCheck == 13 || LevelCheck == 15) {
-						// Clearing flag ends the TimerCo loop, so LevelTime stops dropping and the
+						// Clearing IsCountdownOn ends the TimerCo loop, so LevelTime stops dropping and the
 						// seconds left feed SetScore.
-						flag = false;
+						IsCountdownOn = false;
 						SetScore ();
 					}
 					LevelCompleteHandler.IsLevelComplte = true;
@@ -629,16 +629,16 @@ public class CarsActivation : MonoBehaviour {
 		}
 	}
 	IEnumerator TimerCo(){
-		// Stops either when time reaches zero or when flag is cleared by the third hand-over.
-		while (LevelTime> 0  && flag) {
+		// Stops either when time reaches zero or when IsCountdownOn is cleared by the third hand-over.
+		while (LevelTime> 0  && IsCountdownOn) {
 			yield return new WaitForSeconds(1);
 			// Post-decrement, so the value shown is the one before the tick. With LevelTime 60,
 			// the first tick shows "60" and leaves 59. The last digit shown before the loop ends
 			// is "1".
 			TimerText.text= LevelTime-- .ToString ("0");
 		}
-		// flag still set means time ran out; a cleared flag means the third hand-over stopped the countdown.
-		if (flag) {
+		// IsCountdownOn still set means time ran out; a cleared IsCountdownOn means the third hand-over stopped the countdown.
+		if (IsCountdownOn) {
 			LevelFAilHAndle.IsLevlFail = true;
 		}
 		yield break;
