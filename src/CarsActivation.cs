@@ -130,10 +130,10 @@ public class CarsActivation : MonoBehaviour {
 	private float Tim = 0;
 	float Timer;
 	/// <summary>
-	/// Counter counts hand-overs done in Update; CounterCAr counts cars placed in OnTriggerStay.
+	/// Counter counts hand-overs done in Update; CounterCar counts cars placed in OnTriggerStay.
 	/// </summary>
 	int Counter;
-	int CounterCAr;
+	int CounterCar;
 	int CountArrow;
 
 	bool IsEnter;
@@ -522,7 +522,7 @@ public class CarsActivation : MonoBehaviour {
 			}
 		}
 		// Hand-over step: each car placed sets IsEnter once. After 2 seconds, Counter follows
-		// CounterCAr by one, switching camera and enabling the next car's controller.
+		// CounterCar by one, switching camera and enabling the next car's controller.
 		if (IsEnter) {
 			Timer += Time.deltaTime;
 			if (Timer > 2) {
@@ -664,15 +664,15 @@ public class CarsActivation : MonoBehaviour {
 				IsNext = true;
 				if (IsNext) {
 					IsNext = false;
-					CounterCAr++;
-					print (CounterCAr);
+					CounterCar++;
+					print (CounterCar);
 
 
 
 					// The else-if chain relies on Start setting only one IsLevel flag. Each branch
-					// places car 1, 2 or 3 of that level's set according to CounterCAr.
+					// places car 1, 2 or 3 of that level's set according to CounterCar.
 					if (IsLevel1) {
-						if (CounterCAr == 1) {
+						if (CounterCar == 1) {
 
 							CarPlayer1.transform.position = new Vector3 (657.36f, 1.71f, 31.75f);
 							CarPlayer1.transform.rotation = Quaternion.Euler (0, 0, 0);
@@ -687,7 +687,7 @@ public class CarsActivation : MonoBehaviour {
 							IsEnter = true;
 							Tim = 0;
 						}
-						if (CounterCAr == 2) {
+						if (CounterCar == 2) {
 
 							CarPlayer2.transform.position = new Vector3 (657.36f, 1.71f, 46.375f);
 							CarPlayer2.transform.rotation = Quaternion.Euler (0, 0, 0);
@@ -697,13 +697,13 @@ public class CarsActivation : MonoBehaviour {
 							IsEnter = true;
 							Tim = 0;
 						}
-						if (CounterCAr == 3) {
+						if (CounterCar == 3) {
 							CarPlayer3.transform.position = new Vector3 (657.36f, 1.71f, 60.001f);
 							CarPlayer3.transform.rotation = Quaternion.Euler (0, 0, 0);
 							CarPlayer3.GetComponent<RCC_CarControllerV3> ().enabled = false;
 							CarPlayer3.GetComponent<Rigidbody> ().isKinematic = true;
 							// Third car done: hiding the trigger and disabling its collider stops
-							// OnTriggerStay, so CounterCAr stays at 3.
+							// OnTriggerStay, so CounterCar stays at 3.
 							this.gameObject.GetComponent<MeshRenderer>().enabled = false;
 							this.gameObject.GetComponent<BoxCollider>().enabled = false;
 							IsEnter = true;
@@ -711,7 +711,7 @@ public class CarsActivation : MonoBehaviour {
 						}
 					}
 					else if (IsLevel3) {
-						if (CounterCAr == 1) {
+						if (CounterCar == 1) {
 							// Plane slots are about 5.1 apart along z, with the trigger moved just
 							// past the car each time.
 							CarPlayer1.transform.position = new Vector3 (348.97f, .187f, 351.08f);
@@ -722,7 +722,7 @@ public class CarsActivation : MonoBehaviour {
 							IsEnter = true;
 							Tim = 0;
 						}
-						if (CounterCAr == 2) {
+						if (CounterCar == 2) {
 							CarPlayer2.transform.position = new Vector3 (348.97f, .187f, 356.19f);
 							CarPlayer2.transform.rotation = Quaternion.Euler (0, 90, 0);
 							CarPlayer2.GetComponent<RCC_CarControllerV3> ().enabled = false;
@@ -731,7 +731,7 @@ public class CarsActivation : MonoBehaviour {
 							IsEnter = true;
 							Tim = 0;
 						}
-						if (CounterCAr == 3) {
+						if (CounterCar == 3) {
 							CarPlayer3.transform.position = new Vector3 (348.97f, .187f, 361.37f);
 							CarPlayer3.transform.rotation = Quaternion.Euler (0, 90, 0);
 							CarPlayer3.GetComponent<RCC_CarControllerV3> ().enabled = false;
@@ -743,7 +743,7 @@ public class CarsActivation : MonoBehaviour {
 						}
 					}
 					else if (IsLevel4) {
-						if (CounterCAr == 1) {
+						if (CounterCar == 1) {
 
 							CarPlayer4.transform.position = new Vector3 (68.69f, 1.71f, 18.22f);
 							CarPlayer4.transform.rotation = Quaternion.Euler (0, 0, 0);
@@ -754,7 +754,7 @@ public class CarsActivation : MonoBehaviour {
 							IsEnter = true;
 							Tim = 0;
 						}
-						if (CounterCAr == 2) {
+						if (CounterCar == 2) {
 							
 							CarPlayer5.transform.position = new Vector3 (68.76f, 1.831f, 32.78f);
 							CarPlayer5.transform.rotation = Quaternion.Euler (0, 0, 0);
@@ -764,7 +764,7 @@ public class CarsActivation : MonoBehaviour {
 							IsEnter = true;
 							Tim = 0;
 						}
-						if (CounterCAr == 3) {
+						if (CounterCar == 3) {
 							CarPlayer6.transform.position = new Vector3 (68.69f, 1.71f, 46.741f);
 							CarPlayer6.transform.rotation = Quaternion.Euler (0, 0, 0);
 							CarPlayer6.GetComponent<Rigidbody> ().isKinematic = true;
@@ -776,7 +776,7 @@ public class CarsActivation : MonoBehaviour {
 						}
 					}
 					else if (IsLevel6) {
-						if (CounterCAr == 1) {
+						if (CounterCar == 1) {
 							CarPlayer4.transform.position = new Vector3 (348.97f, .187f, 351.08f);
 							CarPlayer4.transform.rotation = Quaternion.Euler (0, 90, 0);
 							CarPlayer4.GetComponent<RCC_CarControllerV3> ().enabled = false;
@@ -785,7 +785,7 @@ public class CarsActivation : MonoBehaviour {
 							IsEnter = true;
 							Tim = 0;
 						}
-						if (CounterCAr == 2) {
+						if (CounterCar == 2) {
 							
 							CarPlayer5.transform.position = new Vector3 (348.97f, .187f, 356.19f);
 							CarPlayer5.transform.rotation = Quaternion.Euler (0, 90, 0);
@@ -795,7 +795,7 @@ public class CarsActivation : MonoBehaviour {
 							IsEnter = true;
 							Tim = 0;
 						}
-						if (CounterCAr == 3) {
+						if (CounterCar == 3) {
 							CarPlayer6.transform.position = new Vector3 (348.97f, .187f, 361.37f);
 							CarPlayer6.transform.rotation = Quaternion.Euler (0, 90, 0);
 							CarPlayer6.GetComponent<RCC_CarControllerV3> ().enabled = false;
@@ -807,7 +807,7 @@ public class CarsActivation : MonoBehaviour {
 						}
 					}
 					else if (IsLevel7) {
-						if (CounterCAr == 1) {
+						if (CounterCar == 1) {
 							print ("77777777777777777777777777");
 							CarPlayer7.transform.position = new Vector3 (100.51f, 2.376f, 663.75f);
 							// Cars on this track park facing yaw 180, matching the train's
@@ -819,7 +819,7 @@ public class CarsActivation : MonoBehaviour {
 							IsEnter = true;
 							Tim = 0;
 						}
-						if (CounterCAr == 2) {
+						if (CounterCar == 2) {
 
 							CarPlayer8.transform.position = new Vector3 (100.51f, 2.376f, 649.41f);
 							CarPlayer8.transform.rotation = Quaternion.Euler (0, 180, 0);
@@ -829,7 +829,7 @@ public class CarsActivation : MonoBehaviour {
 							IsEnter = true;
 							Tim = 0;
 						}
-						if (CounterCAr == 3) {
+						if (CounterCar == 3) {
 							CarPlayer9.transform.position = new Vector3 (100.7f, 2.376f, 635.79f);
 							CarPlayer9.transform.rotation = Quaternion.Euler (0, 180, 0);
 							CarPlayer9.GetComponent<RCC_CarControllerV3> ().enabled = false;
@@ -841,7 +841,7 @@ public class CarsActivation : MonoBehaviour {
 						}
 					}
 					else if (IsLevel9) {
-						if (CounterCAr == 1) {
+						if (CounterCar == 1) {
 							print ("77777777777777777777777777");
 							CarPlayer7.transform.position = new Vector3 (615.18f, .21f, 42.12f);
 							CarPlayer7.transform.rotation = Quaternion.Euler (0, 90, 0);
@@ -851,7 +851,7 @@ public class CarsActivation : MonoBehaviour {
 							IsEnter = true;
 							Tim = 0;
 						}
-						if (CounterCAr == 2) {
+						if (CounterCar == 2) {
 
 							CarPlayer8.transform.position = new Vector3 (615.18f, .21f, 47.54f);
 							CarPlayer8.transform.rotation = Quaternion.Euler (0, 90, 0);
@@ -861,7 +861,7 @@ public class CarsActivation : MonoBehaviour {
 							IsEnter = true;
 							Tim = 0;
 						}
-						if (CounterCAr == 3) {
+						if (CounterCar == 3) {
 							CarPlayer9.transform.position = new Vector3 (615.18f, .21f, 52.12f);
 							CarPlayer9.transform.rotation = Quaternion.Euler (0, 90, 0);
 							CarPlayer9.GetComponent<RCC_CarControllerV3> ().enabled = false;
@@ -873,7 +873,7 @@ public class CarsActivation : MonoBehaviour {
 						}
 					}
 					else if (IsLevel10) {
-						if (CounterCAr == 1) {
+						if (CounterCar == 1) {
 							print ("77777777777777777777777777");
 							CarPlayer10.transform.position = new Vector3 (636.55f, 21.64f, 655.89f);
 							CarPlayer10.transform.rotation = Quaternion.Euler (0, 180, 0);
@@ -883,7 +883,7 @@ public class CarsActivation : MonoBehaviour {
 							IsEnter = true;
 							Tim = 0;
 						}
-						if (CounterCAr == 2) {
+						if (CounterCar == 2) {
 
 							CarPlayer11.transform.position = new Vector3 (636.55f, 21.608f, 642.44f);
 							CarPlayer11.transform.rotation = Quaternion.Euler (0, 180, 0);
@@ -893,7 +893,7 @@ public class CarsActivation : MonoBehaviour {
 							IsEnter = true;
 							Tim = 0;
 						}
-						if (CounterCAr == 3) {
+						if (CounterCar == 3) {
 							CarPlayer12.transform.position = new Vector3 (636.55f, 21.521f, 628.44f);
 							CarPlayer12.transform.rotation = Quaternion.Euler (0, 180, 0);
 							CarPlayer12.GetComponent<RCC_CarControllerV3> ().enabled = false;
@@ -905,7 +905,7 @@ public class CarsActivation : MonoBehaviour {
 						}
 					}
 					else if (IsLevel12) {
-						if (CounterCAr == 1) {
+						if (CounterCar == 1) {
 							CarPlayer10.transform.position = new Vector3 (348.97f, .187f, 351.08f);
 							CarPlayer10.transform.rotation = Quaternion.Euler (0, 90, 0);
 							CarPlayer10.GetComponent<RCC_CarControllerV3> ().enabled = false;
@@ -914,7 +914,7 @@ public class CarsActivation : MonoBehaviour {
 							IsEnter = true;
 							Tim = 0;
 						}
-						if (CounterCAr == 2) {
+						if (CounterCar == 2) {
 							CarPlayer11.transform.position = new Vector3 (348.97f, .187f, 356.19f);
 							CarPlayer11.transform.rotation = Quaternion.Euler (0, 90, 0);
 							CarPlayer11.GetComponent<RCC_CarControllerV3> ().enabled = false;
@@ -923,7 +923,7 @@ public class CarsActivation : MonoBehaviour {
 							IsEnter = true;
 							Tim = 0;
 						}
-						if (CounterCAr == 3) {
+						if (CounterCar == 3) {
 							CarPlayer12.transform.position = new Vector3 (348.97f, .187f, 361.37f);
 							CarPlayer12.transform.rotation = Quaternion.Euler (0, 90, 0);
 							CarPlayer12.GetComponent<RCC_CarControllerV3> ().enabled = false;
